@@ -1,0 +1,33 @@
+using UnityEngine;
+
+[System.Serializable]
+public class AddRobot : MonoBehaviour {
+	
+	void Awake () {
+		Context context = (Context)FindObjectOfType(typeof(Context));
+		GameObject obj = null;
+		GameObject obj2 = null;
+		
+		// The spawned robot's hint child takes the opposing tag and layer so only the other team
+		// sees it.
+		if (gameObject.tag == "Team1") {
+			obj = (GameObject)Instantiate(context.red_robot, transform.position, transform.rotation);
+			GameObject.Find("Camera1").GetComponent<CameraMovement>().target = obj.transform; //set this robot as the camera's target
+			obj.name = "Player1";
+			obj2 = obj.GetComponentInChildren(typeof(OffscreenHint)).gameObject;
+			obj2.layer = LayerMask.NameToLayer("Team2Hints");
+			obj2.tag = "Team2";			
+		}
+		if (gameObject.tag == "Team2") {
+			obj = (GameObject)Instantiate(context.blue_robot, transform.position, transform.rotation);
+			GameObject.Find("Camera2").GetComponent<CameraMovement>().target = obj.transform; //set this robot as the camera's target
+			obj.name = "Player2";
+			obj2 = obj.GetComponentInChildren(typeof(OffscreenHint)).gameObject;
+			obj2.layer = LayerMask.NameToLayer("Team1Hints");
+			obj2.tag = "Team1";			
+		}
+		
+		// An untagged spawn point leaves obj null and throws here.
+		obj.tag = tag;
+	}
+}
