@@ -18,6 +18,7 @@ public class AddBase : MonoBehaviour {
 			obj = (GameObject)Instantiate(context.base2, transform.position, transform.rotation);
 		}
 		
+		obj.SetActiveRecursively(true); // the kept template is hidden, so its copy starts hidden too
 		obj.tag = tag;
 		// Drop-off points inherit the team tag so they match this team.
 		Component[] drops = obj.GetComponentsInChildren (typeof(Dropoff));

@@ -12,6 +12,7 @@ public class AddRobot : MonoBehaviour {
 		// sees it.
 		if (gameObject.tag == "Team1") {
 			obj = (GameObject)Instantiate(context.red_robot, transform.position, transform.rotation);
+			obj.SetActiveRecursively(true); //the kept template is hidden, so its copy starts hidden too
 			GameObject.Find("Camera1").GetComponent<CameraMovement>().target = obj.transform; //set this robot as the camera's target
 			obj.name = "Player1";
 			obj2 = obj.GetComponentInChildren(typeof(OffscreenHint)).gameObject;
@@ -20,6 +21,7 @@ public class AddRobot : MonoBehaviour {
 		}
 		if (gameObject.tag == "Team2") {
 			obj = (GameObject)Instantiate(context.blue_robot, transform.position, transform.rotation);
+			obj.SetActiveRecursively(true); //the kept template is hidden, so its copy starts hidden too
 			GameObject.Find("Camera2").GetComponent<CameraMovement>().target = obj.transform; //set this robot as the camera's target
 			obj.name = "Player2";
 			obj2 = obj.GetComponentInChildren(typeof(OffscreenHint)).gameObject;

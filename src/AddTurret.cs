@@ -18,6 +18,7 @@ public class AddTurret : MonoBehaviour {
 			obj = (GameObject)Instantiate(context.turret2, transform.position, transform.rotation);
 		}
 		
+		obj.SetActiveRecursively(true); // the kept template is hidden, so its copy starts hidden too
 		obj.tag = tag;
 	}
 }
