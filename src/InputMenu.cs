@@ -17,15 +17,16 @@ public class InputMenu : MonoBehaviour {
 	GuiInput joy_input2;
 	
 	/// <summary>
-	/// These four readers poll every scheme, so either device can toggle a player's setting.
+	/// These four readers poll every scheme, so either device can toggle a player's setting. They sit
+	/// on the Context's object, read before any menu, so the press that opens this screen is not fresh here.
 	/// </summary>
 	public void Awake() {
 		ctx = (Context)FindObjectOfType(typeof(Context));
 		
-		kbd_input1 = gameObject.AddComponent<GuiInput>();
-		kbd_input2 = gameObject.AddComponent<GuiInput>();
-		joy_input1 = gameObject.AddComponent<GuiInput>();
-		joy_input2 = gameObject.AddComponent<GuiInput>();
+		kbd_input1 = ctx.gameObject.AddComponent<GuiInput>();
+		kbd_input2 = ctx.gameObject.AddComponent<GuiInput>();
+		joy_input1 = ctx.gameObject.AddComponent<GuiInput>();
+		joy_input2 = ctx.gameObject.AddComponent<GuiInput>();
 		kbd_input1.SetInputs(ctx.kbd1_input);
 		kbd_input2.SetInputs(ctx.kbd2_input);
 		joy_input1.SetInputs(ctx.joy1_input);
