@@ -86,6 +86,8 @@ public class CharacterMenu : MonoBehaviour {
 			ctx.turret2 = ctx.turrets[robot2];
 			ctx.name1 = ctx.names[robot1];
 			ctx.name2 = ctx.names[robot2];
+			// Unlocked, so that Back from the level select can choose again.
+			selected1 = selected2 = false;
 			return FORWARD;
 		}
 		else return STAY;
