@@ -77,7 +77,7 @@ public class PauseMenu : MonoBehaviour {
 	    	GUI.skin = gui_skin;
 	    	if (menu_state == PAUSED) showPauseMenu();
 	    	
-	    	if (menu_state == INPUT) {
+	    	else if (menu_state == INPUT) {
 	    		var ret = inputMenu.ControlScreen();
 	    		// Both results of ControlScreen return to the pause menu.
 	    		if (ret == 1) menu_state = PAUSED;
