@@ -119,6 +119,26 @@ public class ArenaTests
 	}
 
 	[Fact]
+	public void CarrierHoldsOneBatteryAndABaseKeepsWhatItGets()
+	{
+		Arena();
+		var first = GrabBattery();
+		var second = ((Pickup[])Object.FindObjectsOfType(typeof(Pickup))).First(b => !b.transform.parent).gameObject;
+		Put("Player1", 4.2f, -15);
+		Frames(2);
+		Assert.Null(second.transform.parent);
+		Put("Player1", -13.8f, 0);
+		Frames(2);
+		Press("Pickup_Kbd1");
+		Press("Pickup_Kbd1");
+		Assert.Equal("dropoff", first.transform.parent.name);
+		Assert.Null(Obj("Player1").GetComponent<Carrier>().carriedObject);
+		Put("Player1", 4.2f, -15);
+		Frames(2);
+		Assert.Equal(Obj("Player1").transform, second.transform.parent);
+	}
+
+	[Fact]
 	public void ChargedTurretTracksLeadsAndFires()
 	{
 		Arena();
@@ -164,7 +184,10 @@ public class ArenaTests
 		Obj("Player1").SendMessage("Stun");
 		Assert.Equal("Blink", Obj("Player1").GetComponent<Stun>().stunMesh.animation.playing);
 		var start = Pos("Player1");
-		Frames(45, "Vertical_Kbd1");
+		Frames(25, "Vertical_Kbd1");
+		// A second stun during the first does not make it longer.
+		Obj("Player1").SendMessage("Stun");
+		Frames(20, "Vertical_Kbd1");
 		Assert.Equal(start.z, Pos("Player1").z, 2);
 		Frames(10, "Vertical_Kbd1");
 		Assert.True(Pos("Player1").z > start.z + 1);
@@ -180,6 +203,7 @@ public class ArenaTests
 		Frames(40);
 		Assert.True(Pos("Player1").y < -20);
 		Assert.NotNull(Obj("splash(Clone)"));
+		Assert.True(Stunned("Player1"));
 		Frames(60);
 		Assert.Equal(new Vector3(10, 1, -15), Pos("Player1"));
 		Frames(60);
