@@ -9,7 +9,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public Rect pixelRect = new Rect(0, 0, 800, 600);
-		public float fieldOfView = 60;
+		const float fieldOfView = 60;
 		public float pixelWidth => pixelRect.width;
 		public float pixelHeight => pixelRect.height;
 
@@ -36,7 +36,6 @@ namespace UnityEngine
 		Dictionary<string, AnimationState> clips = new Dictionary<string, AnimationState>();
 		/// <summary>host: the clip that Play started, until Stop.</summary>
 		public string playing;
-		public bool isPlaying => playing != null;
 
 		/// <summary>host: the scene adds a named blank clip of this length.</summary>
 		public void AddClip(string name, float length) => clips[name] = new AnimationState { length = length };
@@ -58,9 +57,9 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1;
-		public bool isPlaying;
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		internal bool playing;
+		public void Play() => playing = true;
+		public void Stop() => playing = false;
 	}
 
 	public class Renderer : Component
@@ -70,7 +69,7 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		public Vector3[] positions = new Vector3[2];
+		internal Vector3[] positions = new Vector3[2];
 		public void SetPosition(int index, Vector3 position) => positions[index] = position;
 	}
 
