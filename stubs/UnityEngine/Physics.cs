@@ -63,26 +63,16 @@ namespace UnityEngine
 		public void Move(Vector3 motion)
 		{
 			var start = transform.position;
-			var others = Physics.Obstacles(this);
-			var hits = new List<ControllerColliderHit>();
-			var grounded = false;
-			foreach (var axis in new[] { 1, 0, 2 })
+			var hits = Physics.Sweep(this, motion);
+			isGrounded = hits.Any(h => h.axis == 1 && motion.y < 0);
+			velocity = (transform.position - start) / Time.deltaTime;
+			foreach (var (axis, hit) in hits)
 			{
-				if (motion[axis] == 0) continue;
-				var d = Physics.Clip(Min, Max, axis, motion[axis], others, out var hit);
-				var p = transform.position;
-				p[axis] += d;
-				transform.position = p;
-				if (hit == null) continue;
 				var normal = Vector3.zero;
 				normal[axis] = motion[axis] > 0 ? -1 : 1;
-				hits.Add(new ControllerColliderHit { gameObject = hit.gameObject, collider = hit, normal = normal });
-				if (axis == 1 && motion.y < 0) grounded = true;
+				gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { gameObject = hit.gameObject, collider = hit, normal = normal },
+					SendMessageOptions.DontRequireReceiver);
 			}
-			isGrounded = grounded;
-			velocity = (transform.position - start) / Time.deltaTime;
-			foreach (var hit in hits)
-				gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -143,8 +133,26 @@ namespace UnityEngine
 			Colliders().Where(c => !c.isTrigger && c.gameObject.Root != mover.gameObject.Root
 				&& !Overlap(mover.Min, mover.Max, c.Min, c.Max)).ToList();
 
+		// Moves the mover's object by motion, one axis at a time (up or down first), each stopping at the
+		// first obstacle; returns each axis that met one, with what it met.
+		internal static List<(int axis, Collider hit)> Sweep(Collider mover, Vector3 motion)
+		{
+			var others = Obstacles(mover);
+			var hits = new List<(int, Collider)>();
+			foreach (var axis in new[] { 1, 0, 2 })
+			{
+				if (motion[axis] == 0) continue;
+				var d = Clip(mover.Min, mover.Max, axis, motion[axis], others, out var hit);
+				var p = mover.transform.position;
+				p[axis] += d;
+				mover.transform.position = p;
+				if (hit != null) hits.Add((axis, hit));
+			}
+			return hits;
+		}
+
 		// How far a box may move along one axis before it meets one of the colliders.
-		internal static float Clip(Vector3 min, Vector3 max, int axis, float d, List<Collider> others, out Collider hit)
+		static float Clip(Vector3 min, Vector3 max, int axis, float d, List<Collider> others, out Collider hit)
 		{
 			hit = null;
 			foreach (var c in others)
@@ -206,21 +214,10 @@ namespace UnityEngine
 			var own = body.gameObject.components.OfType<Collider>().FirstOrDefault(c => !c.isTrigger && c.TakesPart);
 			if (!own) { t.position += motion; return; }
 			var start = t.position;
-			var others = Obstacles(own);
-			var blocked = false;
-			foreach (var axis in new[] { 1, 0, 2 })
-			{
-				if (motion[axis] == 0) continue;
-				var d = Clip(own.Min, own.Max, axis, motion[axis], others, out var hit);
-				var p = t.position;
-				p[axis] += d;
-				t.position = p;
-				if (hit == null) continue;
-				contacts.Add((own, hit));
-				if (axis == 1) body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
-				else blocked = true;
-			}
-			if (blocked) t.position = start;
+			var hits = Sweep(own, motion);
+			foreach (var (_, hit) in hits) contacts.Add((own, hit));
+			if (hits.Any(h => h.axis == 1)) body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
+			if (hits.Any(h => h.axis != 1)) t.position = start;
 		}
 
 		static void Collide(Collider self, Collider other)
