@@ -69,7 +69,7 @@ namespace UnityEngine
 			frameCount++;
 			realtime += 0.02f;
 			deltaTime = 0.02f * timeScale;
-			gameTime += deltaTime;
+			gameTime += 0.02 * timeScale;
 			time = (float)gameTime;
 
 			foreach (var b in Behaviours())
