@@ -65,9 +65,11 @@ public class Context : MonoBehaviour {
 	
 	public void Awake() {	
 		// Only the first Context found survives a scene reload, so duplicate scenes do not stack
-		// copies. The loop below still runs on the copy being destroyed.
-		if(FindObjectOfType(typeof(Context)) != this) 
+		// copies.
+		if(FindObjectOfType(typeof(Context)) != this) {
 			Destroy(gameObject);
+			return;
+		}
 			
 		// Menu inputs follow the player's chosen scheme once InputMenu calls SetInputs on them.
 		menu_input1 = gameObject.AddComponent<GuiInput>();
