@@ -12,12 +12,12 @@ public class GuiInput : MonoBehaviour {
 	public float scroll_time = 0.2f;
 	private float horiz_dir = 0;
 	private float vert_dir = 0;
-	private bool select = false;
-	private bool back = false;
 	/// <summary>
 	/// Starting true means a button already held when this component appears does not count as a
 	/// fresh press.
 	/// </summary>
+	private bool select = true;
+	private bool back = true;
 	private bool select_prev = true;
 	private bool back_prev = true;
 	

@@ -131,7 +131,7 @@ public class TopMenu : MonoBehaviour {
 			inputSubmit = ctx.menu_input2.GetSelect();
 		}
 		if(!inputSubmit){
-			inputSubmit = Input.GetButton("Enter");
+			inputSubmit = Input.GetButtonDown("Enter");
 		}
 
 		if (inputSubmit) {
@@ -186,11 +186,9 @@ public class TopMenu : MonoBehaviour {
 		GUILayout.EndVertical();
 		GUILayout.EndArea();
 
-		// Input.GetButton is true while held, so holding submit from the start screen can close
-		// credits on the next pass.
 		if (ctx.menu_input1.GetSelect() ||
 			ctx.menu_input2.GetSelect() ||
-			Input.GetButton("Enter")){
+			Input.GetButtonDown("Enter")){
 			menu_state = START_SCREEN;
 		}
 	}

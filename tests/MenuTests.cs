@@ -7,7 +7,9 @@ public class MenuTests
 	[Fact]
 	public void GameStartsAtTheMainMenu()
 	{
-		Menu();
+		Scenes.Start();
+		// A button already held when the game starts is not a press.
+		Frames(11, "Fire_Kbd1");
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal("> Start Game\nControls\nCredits\nQuit", Shown);
 	}
@@ -19,7 +21,8 @@ public class MenuTests
 		Step("Vertical_Kbd1=-1");
 		Step("Vertical_Kbd2=-1");
 		Assert.Contains("> Credits", Shown);
-		Press("Fire_Kbd1");
+		// Enter held counts once: it opens the credits and does not close them again.
+		Frames(2, "Enter");
 		Assert.Contains("Alex Marsh", Shown);
 		Press("Fire_Kbd2");
 		Assert.Contains("> Credits", Shown);
