@@ -19,6 +19,7 @@ public class AddBase : MonoBehaviour {
 		}
 		
 		obj.SetActiveRecursively(true); // the kept template is hidden, so its copy starts hidden too
+		obj.SendMessage("OnDischarge"); // switching the tree on also lit it; a new base starts uncharged
 		obj.tag = tag;
 		// Drop-off points inherit the team tag so they match this team.
 		Component[] drops = obj.GetComponentsInChildren (typeof(Dropoff));

@@ -64,6 +64,8 @@ public class ArenaTests
 		Assert.True(Stunned("Player2"));
 		Assert.Null(battery.transform.parent);
 		Assert.False(Stunned("Player1"));
+		// Mars has nothing to charge, so its charge effect stays off.
+		Assert.False(Obj("Player1").GetComponentInChildren(typeof(ParticleEmitter)).GetComponent<ParticleEmitter>().emit);
 	}
 
 	[Fact]
@@ -101,9 +103,14 @@ public class ArenaTests
 	}
 
 	[Fact]
-	public void BatteryScoresAtItsOwnBaseOnly()
+	public void BatteryScoresAtItsOwnBaseOnlyAndChargesIt()
 	{
 		Arena();
+		// A base's lit and unlit parts and its charge effect.
+		(bool, bool, bool) Charge(GameObject b) => (b.GetComponent<TurnOn>().@object.active, b.GetComponent<TurnOff>().@object.active,
+			((ParticleEmitter)b.GetComponentInChildren(typeof(ParticleEmitter))).emit);
+		var home = Obj("Mars base(Clone)");
+		Assert.Equal((false, true, false), Charge(home));
 		var battery = GrabBattery();
 		Assert.Equal(Obj("Player1").transform, battery.transform.parent);
 		Put("Player1", 13.8f, 0);
@@ -116,6 +123,8 @@ public class ArenaTests
 		Press("Pickup_Kbd1");
 		Assert.Equal("dropoff", battery.transform.parent.name);
 		Assert.StartsWith("I\n-", Shown);
+		Assert.Equal((true, false, true), Charge(home));
+		Assert.Equal((false, true, false), Charge(Obj("Mercury base(Clone)")));
 	}
 
 	[Fact]
