@@ -223,12 +223,18 @@ public class ArenaTests
 	public void FiveBatteriesWinAndTheArenaRestarts()
 	{
 		Arena();
-		var battery = GrabBattery();
-		Put("Player1", -13.8f, 0);
-		Frames(2);
+		GrabBattery();
 		for (var i = 1; i <= 5; i++)
 		{
-			if (i > 1) Obj("Player1").GetComponent<Carrier>().PickUp(battery);
+			if (i > 1)
+			{
+				// Over the next battery still on the floor.
+				var next = ((Pickup[])Object.FindObjectsOfType(typeof(Pickup))).First(b => !b.transform.parent).transform.position;
+				Put("Player1", next.x, next.z);
+				Frames(2);
+			}
+			Put("Player1", -13.8f, 0);
+			Frames(2);
 			Press("Pickup_Kbd1");
 			Assert.StartsWith(new[] { "I", "II", "III", "IV", "V" }[i - 1] + "\n-", Shown);
 		}
