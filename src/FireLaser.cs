@@ -29,8 +29,11 @@ public class FireLaser : MonoBehaviour {
 	void Update(){
 		
 		// Runs each frame while stunned, so transition_time keeps resetting and the full cooldown
-		// only starts counting once the stun ends.
+		// only starts counting once the stun ends. A charge under way is put out.
 		if (isStunned){
+			if (chargeEffect){
+				Destroy(chargeEffect);
+			}
 			SetState(COOLDOWN);
 		}
 		

@@ -184,6 +184,14 @@ public class ArenaTests
 		Assert.NotNull(Obj("laser(Clone)"));
 		Assert.True(Stunned("Player1"));
 		Assert.Null(battery.transform.parent);
+
+		// A missile that stuns the turret mid-charge puts its charge out.
+		Frames(60);
+		Assert.NotNull(Obj("charge(Clone)"));
+		Frames(10, "Vertical_Kbd1");
+		Frames(1, "Fire_Kbd1");
+		Frames(20);
+		Assert.Null(Obj("charge(Clone)"));
 	}
 
 	[Fact]
