@@ -57,12 +57,12 @@ public class AddMosaic : MonoBehaviour {
 				float team1 = data[x,y,team1Idx];
 				float team2 = data[x,y,team2Idx];
 				
-				// Zeroing first then writing keeps the weight in place when target and source are
-				// the same layer.
+				// Zeroing both sources before writing either target keeps the weight when a target
+				// is a source layer.
 				data[x,y,team1Idx] = 0;
-				data[x,y,teamIdx1] = team1;
-				
 				data[x,y,team2Idx] = 0;
+				
+				data[x,y,teamIdx1] = team1;
 				data[x,y,teamIdx2] = team2;
 			}
 		}
