@@ -70,8 +70,14 @@ public class MovementHint : MonoBehaviour {
 	public virtual void Update() {
 		// The hint prefab follows the team's input, so a change in the menu swaps it on the next
 		// frame.
-		if (transform.parent.tag == "Team1" && control_type != (string) ((Hashtable) ctx.input1)["name"]) ChangeInput((string) ((Hashtable) ctx.input1)["name"]);
-		if (transform.parent.tag == "Team2" && control_type != (string) ((Hashtable) ctx.input2)["name"]) ChangeInput((string) ((Hashtable) ctx.input2)["name"]);
+		if (transform.parent.tag == "Team1" && control_type != (string) ((Hashtable) ctx.input1)["name"]) {
+			ChangeInput((string) ((Hashtable) ctx.input1)["name"]);
+			instance.layer = LayerMask.NameToLayer("Team1Hints");
+		}
+		if (transform.parent.tag == "Team2" && control_type != (string) ((Hashtable) ctx.input2)["name"]) {
+			ChangeInput((string) ((Hashtable) ctx.input2)["name"]);
+			instance.layer = LayerMask.NameToLayer("Team2Hints");
+		}
 
 
 		// The hint shows again after waitTime seconds without movement, 5 by default.
