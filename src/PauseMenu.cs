@@ -54,7 +54,8 @@ public class PauseMenu : MonoBehaviour {
 	/// </summary>
 	public IEnumerator endGame(string message) {
 		Time.timeScale = 0.3f;
-		// A GUI call outside OnGUI is not drawn, so this box never shows on screen.
+		// Score.showScore sends this from OnGUI, and a coroutine runs at once to its first yield, so
+		// the box is drawn in that GUI pass.
 		GUI.Box(new Rect(0, (Screen.height/2) - 50, Screen.width, 100), message);
 		yield return new WaitForSeconds(2);
 		resumeGame();
