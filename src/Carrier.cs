@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -43,7 +42,7 @@ public class Carrier : MonoBehaviour
     
     public void OnTriggerEnter(Collider other)
     {
-        if (RuntimeServices.ToBool(other.GetComponent(typeof(Dropoff))))
+        if (other.GetComponent(typeof(Dropoff)))
         {
             drop_target = other.gameObject;
         }

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [RequireComponent(typeof(Rigidbody))]
@@ -43,9 +42,9 @@ public class Missile : MonoBehaviour
     
     public void OnCollisionEnter(Collision collisionInfo)
     {
-        var other = (GameObject) (RuntimeServices.Coerce(collisionInfo.gameObject, typeof(GameObject)));
+        var other = collisionInfo.gameObject;
         // Missiles bounce off Deflect objects instead of exploding.
-        if (RuntimeServices.ToBool(other.GetComponent(typeof(Deflect))))
+        if (other.GetComponent(typeof(Deflect)))
         {
             return;
         }

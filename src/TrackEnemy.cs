@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -85,7 +84,7 @@ public class TrackEnemy : MonoBehaviour
             enemy = enumerator3.Current;
             if (target == null)
             {
-                target = (GameObject) (RuntimeServices.Coerce(enemy, typeof(GameObject)));
+                target = (GameObject) enemy;
                 nearest = Vector3.Distance(transform.position, ((GameObject) enemy).transform.position);
             }
             else
@@ -94,7 +93,7 @@ public class TrackEnemy : MonoBehaviour
                 if (enemyDistance < nearest)
                 {
                     nearest = enemyDistance;
-                    target = (GameObject) (RuntimeServices.Coerce(enemy, typeof(GameObject)));
+                    target = (GameObject) enemy;
                 }
             }
         }

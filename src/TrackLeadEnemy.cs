@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -116,7 +115,7 @@ public class TrackLeadEnemy : MonoBehaviour
             enemy = enumerator3.Current;
             if (target == null)
             {
-                target = (GameObject) (RuntimeServices.Coerce(enemy, typeof(GameObject)));
+                target = (GameObject) enemy;
                 nearest = Vector3.Distance(transform.position, ((GameObject) enemy).transform.position);
             }
             else
@@ -125,7 +124,7 @@ public class TrackLeadEnemy : MonoBehaviour
                 if (enemyDistance < nearest)
                 {
                     nearest = enemyDistance;
-                    target = (GameObject) (RuntimeServices.Coerce(enemy, typeof(GameObject)));
+                    target = (GameObject) enemy;
                 }
             }
         }
