@@ -130,8 +130,7 @@ public class FireLaser : MonoBehaviour {
 	}
 	
 	void Zap(){
-		Laser clone;
-		clone = (Laser)Instantiate(laser, transform.position + transform.TransformDirection(launchPosition), transform.rotation);
+		Instantiate(laser, transform.position + transform.TransformDirection(launchPosition), transform.rotation);
 		if (chargeEffect){
 			Destroy(chargeEffect);
 		}

@@ -13,8 +13,7 @@ public class FireMissile : MonoBehaviour {
 	
 	IEnumerator Fire () {
 		if (state == 1){
-			Missile clone;
-			clone = (Missile)Instantiate(missile, transform.position + transform.TransformDirection(launchPosition), transform.rotation);
+			Instantiate(missile, transform.position + transform.TransformDirection(launchPosition), transform.rotation);
 			if (audio != null){
 				audio.Play();
 			}

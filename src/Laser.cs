@@ -10,7 +10,7 @@ public class Laser : MonoBehaviour
         // The beam is set once in Awake as 20 forward and 1 down in local space, so it does not
         // follow later rotation.
         dir = transform.TransformDirection(Vector3.forward * 20 + Vector3.down);
-        lineRenderer = (LineRenderer) (GetComponent(typeof(LineRenderer)));
+        lineRenderer = (LineRenderer) GetComponent(typeof(LineRenderer));
         lineRenderer.SetPosition(0, transform.position);
         lineRenderer.SetPosition(1, transform.position + dir);
         // The laser destroys itself after 0.4 s.

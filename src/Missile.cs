@@ -50,7 +50,6 @@ public class Missile : MonoBehaviour
         }
         other.SendMessageUpwards(@"Stun", null, SendMessageOptions.DontRequireReceiver);
         other.SendMessageUpwards(@"Drop", null, SendMessageOptions.DontRequireReceiver);
-        var contact = collisionInfo.contacts[0].point;
         Explode();
     }
     

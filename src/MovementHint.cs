@@ -29,11 +29,11 @@ public class MovementHint : MonoBehaviour {
 		if (transform.parent.tag == "Team1") {
 			// The layer is set only after ChangeInput has made an instance; with any other parent
 			// tag the instance stays null.
-			ChangeInput((string) ((Hashtable) ctx.input1)["name"]);
+			ChangeInput((string) ctx.input1["name"]);
 			instance.layer = LayerMask.NameToLayer("Team1Hints");
 		}
 		if (transform.parent.tag == "Team2") {
-			ChangeInput((string) ((Hashtable) ctx.input2)["name"]);
+			ChangeInput((string) ctx.input2["name"]);
 			instance.layer = LayerMask.NameToLayer("Team2Hints");
 		}
 		HideHint();
@@ -70,12 +70,12 @@ public class MovementHint : MonoBehaviour {
 	public virtual void Update() {
 		// The hint prefab follows the team's input, so a change in the menu swaps it on the next
 		// frame.
-		if (transform.parent.tag == "Team1" && control_type != (string) ((Hashtable) ctx.input1)["name"]) {
-			ChangeInput((string) ((Hashtable) ctx.input1)["name"]);
+		if (transform.parent.tag == "Team1" && control_type != (string) ctx.input1["name"]) {
+			ChangeInput((string) ctx.input1["name"]);
 			instance.layer = LayerMask.NameToLayer("Team1Hints");
 		}
-		if (transform.parent.tag == "Team2" && control_type != (string) ((Hashtable) ctx.input2)["name"]) {
-			ChangeInput((string) ((Hashtable) ctx.input2)["name"]);
+		if (transform.parent.tag == "Team2" && control_type != (string) ctx.input2["name"]) {
+			ChangeInput((string) ctx.input2["name"]);
 			instance.layer = LayerMask.NameToLayer("Team2Hints");
 		}
 

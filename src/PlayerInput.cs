@@ -21,8 +21,8 @@ public class PlayerInput : MonoBehaviour {
 		Hashtable ctl = null;
 
 		// Only Team1 and Team2 tags get input; other robots do nothing.
-		if (gameObject.tag == "Team1") ctl = (Hashtable) ctx.input1;
-		if (gameObject.tag == "Team2") ctl = (Hashtable) ctx.input2;
+		if (gameObject.tag == "Team1") ctl = ctx.input1;
+		if (gameObject.tag == "Team2") ctl = ctx.input2;
 		if (ctl == null) return;
 
 		// The hashtable holds axis and button names, so each team's scheme swaps with no code

@@ -109,7 +109,6 @@ public class RobotMovement : MonoBehaviour {
 			targetRot = Quaternion.LookRotation(transform.forward, normal);
 		else
 			targetRot = transform.rotation;
-		var angle = Quaternion.Dot(targetRot, transform.rotation);
 		transform.rotation = Quaternion.Slerp(transform.rotation, targetRot, 0.1f);
 	}
 

@@ -90,17 +90,11 @@ namespace UnityEngine
 		}
 	}
 
-	public struct ContactPoint
-	{
-		public Vector3 point { get; internal set; }
-	}
-
 	public class Collision
 	{
 		public GameObject gameObject { get; internal set; }
 		public Collider collider { get; internal set; }
 		public Rigidbody rigidbody { get; internal set; }
-		public ContactPoint[] contacts { get; internal set; }
 	}
 
 	public struct RaycastHit
@@ -223,10 +217,9 @@ namespace UnityEngine
 		static void Collide(Collider self, Collider other)
 		{
 			if (!self || !other) return;
-			var point = other.ClosestPointOnBounds(self.transform.position);
 			self.gameObject.SendMessage("OnCollisionEnter", new Collision {
-				gameObject = other.gameObject, collider = other, rigidbody = other.attachedRigidbody,
-				contacts = new[] { new ContactPoint { point = point } } }, SendMessageOptions.DontRequireReceiver);
+				gameObject = other.gameObject, collider = other, rigidbody = other.attachedRigidbody },
+				SendMessageOptions.DontRequireReceiver);
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
