@@ -9,7 +9,7 @@ public class Carrier : MonoBehaviour
     public Carrier()
     {
         // The object is held one unit in front of the carrier.
-        holdPosition = (Vector3.forward * 1);
+        holdPosition = Vector3.forward * 1;
     }
     
     public void PickUp(GameObject @object)
@@ -22,21 +22,21 @@ public class Carrier : MonoBehaviour
         carriedObject = @object;
         // PickedUp reparents the object and resets its localPosition, so the hold offset has to be
         // added after this call.
-        @object.SendMessage(@"PickedUp", gameObject);
-        @object.transform.localPosition = (@object.transform.localPosition + holdPosition);
-        SendMessageUpwards(@"StartHints", null, SendMessageOptions.DontRequireReceiver);
+        @object.SendMessage("PickedUp", gameObject);
+        @object.transform.localPosition = @object.transform.localPosition + holdPosition;
+        SendMessageUpwards("StartHints", null, SendMessageOptions.DontRequireReceiver);
     }
     
     public void Drop()
     {
-        if (!(carriedObject))
+        if (!carriedObject)
         {
             return;
         }
         // The parent is cleared before Dropped is sent.
         carriedObject.transform.parent = null;
-        carriedObject.SendMessage(@"Dropped", null);
-        SendMessageUpwards(@"StopHints", null, SendMessageOptions.DontRequireReceiver);
+        carriedObject.SendMessage("Dropped", null);
+        SendMessageUpwards("StopHints", null, SendMessageOptions.DontRequireReceiver);
         carriedObject = null;
     }
     
@@ -70,7 +70,7 @@ public class Carrier : MonoBehaviour
         {
             // Untagged dropoffs accept from anyone; tagged ones only from a carrier with the same
             // tag.
-            if (drop_target.tag==@"Untagged")
+            if (drop_target.tag=="Untagged")
             {
                 DropOff(drop_target);
             }
@@ -85,16 +85,16 @@ public class Carrier : MonoBehaviour
         else
         {
             // Only untagged dropoffs allow taking a battery out.
-            if (drop_target.tag==@"Untagged")
+            if (drop_target.tag=="Untagged")
             {
-                drop_target.SendMessage(@"TakeOut", gameObject);
+                drop_target.SendMessage("TakeOut", gameObject);
             }
         }
     }
     
     public virtual void DropOff(GameObject receiver)
     {
-        receiver.SendMessage(@"DropOff", carriedObject);
+        receiver.SendMessage("DropOff", carriedObject);
     }
     private GameObject drop_target;
 }

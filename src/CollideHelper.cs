@@ -9,6 +9,6 @@ public class CollideHelper : MonoBehaviour
 {
     public void OnTriggerEnter(Collider other)
     {
-        SendMessageUpwards(@"Trigger", other);
+        SendMessageUpwards("Trigger", other);
     }
 }

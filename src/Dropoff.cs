@@ -32,10 +32,10 @@ public class Dropoff : MonoBehaviour
             return;
         }
         // OnCharge fires before the battery is stored and scored.
-        SendMessageUpwards(@"OnCharge", null, SendMessageOptions.DontRequireReceiver);
+        SendMessageUpwards("OnCharge", null, SendMessageOptions.DontRequireReceiver);
         Take(battery);
         received[num_received] = battery;
-        ++(num_received);
+        ++num_received;
         // The dropoff's tag is passed as the team name to Score.addPoints.
         if (tag != null)
         {
@@ -45,7 +45,7 @@ public class Dropoff : MonoBehaviour
     
     public void TakeOut(GameObject carrier)
     {
-        if (!(isRemovable))
+        if (!isRemovable)
         {
             return;
         }
@@ -54,17 +54,17 @@ public class Dropoff : MonoBehaviour
             return;
         }
         // Last in, first out: the most recently delivered battery is handed back.
-        --(num_received);
-        SendMessageUpwards(@"OnDischarge", null, SendMessageOptions.DontRequireReceiver);
-        carrier.SendMessage(@"PickUp", received[num_received]);
+        --num_received;
+        SendMessageUpwards("OnDischarge", null, SendMessageOptions.DontRequireReceiver);
+        carrier.SendMessage("PickUp", received[num_received]);
     }
     
     public virtual void Take(GameObject battery)
     {
-        battery.SendMessage(@"PickedUp", gameObject);
+        battery.SendMessage("PickedUp", gameObject);
         // PickedUp has already reset localPosition, so this places the battery at pos on the
         // dropoff.
-        battery.transform.localPosition = (battery.transform.localPosition + pos);
+        battery.transform.localPosition = battery.transform.localPosition + pos;
         battery.transform.localRotation = rot;
     }
     private GameObject[] received;

@@ -33,8 +33,8 @@ public class Laser : MonoBehaviour
             var other = hitInfo.collider.gameObject;
             lineRenderer.SetPosition(1, hitInfo.point + dir * 0.1f);
             // Every frame the beam touches something, it sends Stun and Drop again.
-            other.SendMessageUpwards(@"Stun", null, SendMessageOptions.DontRequireReceiver);
-            other.SendMessageUpwards(@"Drop", null, SendMessageOptions.DontRequireReceiver);
+            other.SendMessageUpwards("Stun", null, SendMessageOptions.DontRequireReceiver);
+            other.SendMessageUpwards("Drop", null, SendMessageOptions.DontRequireReceiver);
         }
         else
         {

@@ -7,7 +7,7 @@ public class LaserTurret : MonoBehaviour
     public float stuntime;
     public LaserTurret()
     {
-        stuntime = (1f);
+        stuntime = 1f;
     }
     
     /// <summary>
@@ -15,15 +15,15 @@ public class LaserTurret : MonoBehaviour
     /// </summary>
     public void OnTarget()
     {
-        if (!(isStunned))
+        if (!isStunned)
         {
-            SendMessageUpwards(@"Fire", null);
+            SendMessageUpwards("Fire", null);
         }
     }
     
     public void OffTarget()
     {
-        SendMessageUpwards(@"CeaseFire", null);
+        SendMessageUpwards("CeaseFire", null);
     }
     
     public System.Collections.IEnumerator Stun()
@@ -33,7 +33,7 @@ public class LaserTurret : MonoBehaviour
         {
             yield break;
         }
-        SendMessageUpwards(@"OnStun", null, SendMessageOptions.DontRequireReceiver);
+        SendMessageUpwards("OnStun", null, SendMessageOptions.DontRequireReceiver);
         isStunned = true;
         yield return new WaitForSeconds(stuntime);
         isStunned = false;

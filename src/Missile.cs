@@ -11,8 +11,8 @@ public class Missile : MonoBehaviour
     public GameObject explosion;
     public Missile()
     {
-        power = (1000);
-        missileSpeed = (30f);
+        power = 1000;
+        missileSpeed = 30f;
     }
     
     /// <summary>
@@ -48,8 +48,8 @@ public class Missile : MonoBehaviour
         {
             return;
         }
-        other.SendMessageUpwards(@"Stun", null, SendMessageOptions.DontRequireReceiver);
-        other.SendMessageUpwards(@"Drop", null, SendMessageOptions.DontRequireReceiver);
+        other.SendMessageUpwards("Stun", null, SendMessageOptions.DontRequireReceiver);
+        other.SendMessageUpwards("Drop", null, SendMessageOptions.DontRequireReceiver);
         Explode();
     }
     
@@ -69,7 +69,7 @@ public class Missile : MonoBehaviour
         }
         // Homing works only on yaw; the height difference is ignored.
         var target = enemy.transform.position - transform.position;
-        var newAngle = (Mathf.Atan2(target.x, target.z) * Mathf.Rad2Deg);
+        var newAngle = Mathf.Atan2(target.x, target.z) * Mathf.Rad2Deg;
         var currentAngle = transform.eulerAngles.y;
         var deltaAngle = Mathf.DeltaAngle(currentAngle, newAngle);
         // Each physics step adds at most homingRate times the step time as angular velocity;

@@ -8,15 +8,15 @@ public class MissileTurret : MonoBehaviour
     public float stuntime;
     public MissileTurret()
     {
-        isOn = (true);
-        stuntime = (1f);
+        isOn = true;
+        stuntime = 1f;
     }
     
     public void OnTarget()
     {
-        if (!(isStunned))
+        if (!isStunned)
         {
-            SendMessageUpwards(@"Fire", null);
+            SendMessageUpwards("Fire", null);
         }
     }
     
@@ -26,9 +26,9 @@ public class MissileTurret : MonoBehaviour
     /// </summary>
     public void Update()
     {
-        if (isOn && !(isStunned))
+        if (isOn && !isStunned)
         {
-            SendMessageUpwards(@"Track", null, SendMessageOptions.DontRequireReceiver);
+            SendMessageUpwards("Track", null, SendMessageOptions.DontRequireReceiver);
         }
     }
     
@@ -41,7 +41,7 @@ public class MissileTurret : MonoBehaviour
         {
             yield break;
         }
-        SendMessageUpwards(@"OnStun", null, SendMessageOptions.DontRequireReceiver);
+        SendMessageUpwards("OnStun", null, SendMessageOptions.DontRequireReceiver);
         isStunned = true;
         yield return new WaitForSeconds(stuntime);
         isStunned = false;
@@ -53,13 +53,13 @@ public class MissileTurret : MonoBehaviour
     public void OnCharge()
     {
         isOn = true;
-        SendMessageUpwards(@"Activate", null, SendMessageOptions.DontRequireReceiver);
+        SendMessageUpwards("Activate", null, SendMessageOptions.DontRequireReceiver);
     }
     
     public void OnDischarge()
     {
         isOn = false;
-        SendMessageUpwards(@"Deactivate", null, SendMessageOptions.DontRequireReceiver);
+        SendMessageUpwards("Deactivate", null, SendMessageOptions.DontRequireReceiver);
     }
     private bool isStunned;
 }

@@ -19,9 +19,9 @@ public class Pickup : MonoBehaviour
     /// </summary>
     public void Trigger(Collider other)
     {
-        if (!(wasdropped) && !(transform.parent))
+        if (!wasdropped && !transform.parent)
         {
-            other.gameObject.SendMessage(@"PickUp", gameObject, SendMessageOptions.DontRequireReceiver);
+            other.gameObject.SendMessage("PickUp", gameObject, SendMessageOptions.DontRequireReceiver);
         }
     }
     
@@ -34,9 +34,9 @@ public class Pickup : MonoBehaviour
     public void PickedUp(GameObject other)
     {
         // Taking the object from its current holder makes that holder Drop first.
-        if ((transform.parent))
+        if (transform.parent)
         {
-            transform.parent.SendMessage(@"Drop", null, SendMessageOptions.DontRequireReceiver);
+            transform.parent.SendMessage("Drop", null, SendMessageOptions.DontRequireReceiver);
         }
         transform.parent = other.transform;
         transform.localPosition = pos;

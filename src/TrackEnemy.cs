@@ -23,11 +23,11 @@ public class TrackEnemy : MonoBehaviour
         enemies = new UnityScript.Lang.Array();
         // A Team1 turret only hunts Player2, a Team2 turret only Player1, and an untagged one
         // hunts both.
-        if (!(gameObject.CompareTag(@"Team1")))
+        if (!gameObject.CompareTag("Team1"))
         {
             enemies.Push(game1);
         }
-        if (!(gameObject.CompareTag(@"Team2")))
+        if (!gameObject.CompareTag("Team2"))
         {
             enemies.Push(game2);
         }
@@ -41,7 +41,7 @@ public class TrackEnemy : MonoBehaviour
         if (target == null)
         {
             rotateTo(defaultAngle);
-            SendMessage(@"OffTarget", null, SendMessageOptions.DontRequireReceiver);
+            SendMessage("OffTarget", null, SendMessageOptions.DontRequireReceiver);
         }
         else
         {
@@ -49,12 +49,12 @@ public class TrackEnemy : MonoBehaviour
             targetPos -= transform.position;
             // Atan2(x, z) gives the heading measured from +Z toward +X, matching Unity's yaw, so a
             // target at (1, 0, 1) gives 45 degrees.
-            var newAngle = (Mathf.Atan2(targetPos.x, targetPos.z) * Mathf.Rad2Deg);
+            var newAngle = Mathf.Atan2(targetPos.x, targetPos.z) * Mathf.Rad2Deg;
             var angularError = rotateTo(newAngle);
             // OnTarget is sent only once the remaining error is under 2 degrees either way.
             if ((angularError < 2) && (angularError > -2))
             {
-                SendMessage(@"OnTarget", target, SendMessageOptions.DontRequireReceiver);
+                SendMessage("OnTarget", target, SendMessageOptions.DontRequireReceiver);
             }
         }
     }

@@ -38,11 +38,11 @@ public class TrackLeadEnemy : MonoBehaviour
         var game1 = GameObject.Find("Player1");
         var game2 = GameObject.Find("Player2");
         enemies = new UnityScript.Lang.Array();
-        if (!(gameObject.CompareTag(@"Team1")))
+        if (!gameObject.CompareTag("Team1"))
         {
             enemies.Push(game1);
         }
-        if (!(gameObject.CompareTag(@"Team2")))
+        if (!gameObject.CompareTag("Team2"))
         {
             enemies.Push(game2);
         }
@@ -54,7 +54,7 @@ public class TrackLeadEnemy : MonoBehaviour
         if (target == null)
         {
             rotateTo(defaultAngle);
-            SendMessage(@"OffTarget", null, SendMessageOptions.DontRequireReceiver);
+            SendMessage("OffTarget", null, SendMessageOptions.DontRequireReceiver);
         }
         else
         {
@@ -62,15 +62,15 @@ public class TrackLeadEnemy : MonoBehaviour
             // Enemies must have a CharacterController, because its velocity is used for leading.
             var targetSpeed = ((CharacterController) target.GetComponent(typeof(CharacterController))).velocity;
             // launchPosition is local to the turret, so it turns with the turret.
-            missilePosition = (transform.position + transform.TransformDirection(launchPosition));
+            missilePosition = transform.position + transform.TransformDirection(launchPosition);
             // The first guess is the target's current position.
             var actualAim = AimFor(targetPos, targetPos, targetSpeed, maxiter);
             var aimDir = actualAim - transform.position;
-            var newAngle = (Mathf.Atan2(aimDir.x, aimDir.z) * Mathf.Rad2Deg);
+            var newAngle = Mathf.Atan2(aimDir.x, aimDir.z) * Mathf.Rad2Deg;
             var angularError = rotateTo(newAngle);
             if ((angularError < turnThreshold) && (angularError > -turnThreshold))
             {
-                SendMessage(@"OnTarget", target, SendMessageOptions.DontRequireReceiver);
+                SendMessage("OnTarget", target, SendMessageOptions.DontRequireReceiver);
             }
         }
     }
@@ -82,7 +82,7 @@ public class TrackLeadEnemy : MonoBehaviour
     public virtual Vector3 AimFor(Vector3 currentPrediction, Vector3 enemyPos, Vector3 enemySpeed, int iters)
     {
         var travelTime = (currentPrediction - missilePosition).magnitude / projectileSpeed;
-        var newPrediction = (enemyPos + (travelTime) * enemySpeed);
+        var newPrediction = enemyPos + travelTime * enemySpeed;
         if (((newPrediction - currentPrediction).magnitude > aimThreshold) && (iters != 0))
         {
             // The recursion goes at most iters levels deep, because iters drops by one on each
