@@ -6,7 +6,7 @@ public class AddRobot : MonoBehaviour {
 	void Awake () {
 		Context context = (Context)FindObjectOfType(typeof(Context));
 		GameObject obj = null;
-		GameObject obj2 = null;
+		GameObject hint = null;
 		
 		// The spawned robot's hint child takes the opposing tag and layer so only the other team
 		// sees it.
@@ -15,18 +15,18 @@ public class AddRobot : MonoBehaviour {
 			obj.SetActiveRecursively(true); //the kept template is hidden, so its copy starts hidden too
 			GameObject.Find("Camera1").GetComponent<CameraMovement>().target = obj.transform; //set this robot as the camera's target
 			obj.name = "Player1";
-			obj2 = obj.GetComponentInChildren(typeof(OffscreenHint)).gameObject;
-			obj2.layer = LayerMask.NameToLayer("Team2Hints");
-			obj2.tag = "Team2";			
+			hint = obj.GetComponentInChildren(typeof(OffscreenHint)).gameObject;
+			hint.layer = LayerMask.NameToLayer("Team2Hints");
+			hint.tag = "Team2";			
 		}
 		if (gameObject.tag == "Team2") {
 			obj = (GameObject)Instantiate(context.blue_robot, transform.position, transform.rotation);
 			obj.SetActiveRecursively(true); //the kept template is hidden, so its copy starts hidden too
 			GameObject.Find("Camera2").GetComponent<CameraMovement>().target = obj.transform; //set this robot as the camera's target
 			obj.name = "Player2";
-			obj2 = obj.GetComponentInChildren(typeof(OffscreenHint)).gameObject;
-			obj2.layer = LayerMask.NameToLayer("Team1Hints");
-			obj2.tag = "Team1";			
+			hint = obj.GetComponentInChildren(typeof(OffscreenHint)).gameObject;
+			hint.layer = LayerMask.NameToLayer("Team1Hints");
+			hint.tag = "Team1";			
 		}
 		
 		// An untagged spawn point leaves obj null and throws here.

@@ -18,18 +18,18 @@ public class TrackEnemy : MonoBehaviour
     
     public void Awake()
     {
-        var game1 = GameObject.Find("Player1");
-        var game2 = GameObject.Find("Player2");
+        var player1 = GameObject.Find("Player1");
+        var player2 = GameObject.Find("Player2");
         enemies = new UnityScript.Lang.Array();
         // A Team1 turret only hunts Player2, a Team2 turret only Player1, and an untagged one
         // hunts both.
         if (!gameObject.CompareTag("Team1"))
         {
-            enemies.Push(game1);
+            enemies.Push(player1);
         }
         if (!gameObject.CompareTag("Team2"))
         {
-            enemies.Push(game2);
+            enemies.Push(player2);
         }
         // The spawn heading is kept so the turret can swing back to it when no target is in range.
         defaultAngle = transform.eulerAngles.y;
@@ -78,10 +78,10 @@ public class TrackEnemy : MonoBehaviour
         // below returns null.
         var nearest = sensorRange;
         object enemy;
-        var enumerator3 = enemies.GetEnumerator();
-        while (enumerator3.MoveNext())
+        var enumerator = enemies.GetEnumerator();
+        while (enumerator.MoveNext())
         {
-            enemy = enumerator3.Current;
+            enemy = enumerator.Current;
             if (target == null)
             {
                 target = (GameObject) enemy;

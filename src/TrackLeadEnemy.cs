@@ -35,16 +35,16 @@ public class TrackLeadEnemy : MonoBehaviour
     /// </summary>
     public void Start()
     {
-        var game1 = GameObject.Find("Player1");
-        var game2 = GameObject.Find("Player2");
+        var player1 = GameObject.Find("Player1");
+        var player2 = GameObject.Find("Player2");
         enemies = new UnityScript.Lang.Array();
         if (!gameObject.CompareTag("Team1"))
         {
-            enemies.Push(game1);
+            enemies.Push(player1);
         }
         if (!gameObject.CompareTag("Team2"))
         {
-            enemies.Push(game2);
+            enemies.Push(player2);
         }
     }
     
@@ -109,10 +109,10 @@ public class TrackLeadEnemy : MonoBehaviour
         GameObject target = null;
         var nearest = sensorRange;
         object enemy;
-        var enumerator3 = enemies.GetEnumerator();
-        while (enumerator3.MoveNext())
+        var enumerator = enemies.GetEnumerator();
+        while (enumerator.MoveNext())
         {
-            enemy = enumerator3.Current;
+            enemy = enumerator.Current;
             if (target == null)
             {
                 target = (GameObject) enemy;
