@@ -15,9 +15,9 @@ public void showScore() {
 	int rectSize = 50;
 	
 	//team1Score
-	GUI.Label(new Rect((Screen.width - rectSize) / 2 - scoreboardWidth, (Screen.height - rectSize) / 2, 50, 50), romanize(team1Score));
+	GUI.Label(new Rect((Screen.width - rectSize) / 2 - scoreboardWidth, (Screen.height - rectSize) / 2, rectSize, rectSize), romanize(team1Score));
 	//team2Score
-	GUI.Label(new Rect((Screen.width - rectSize) / 2 + scoreboardWidth, (Screen.height - rectSize) / 2, 50, 50), romanize(team2Score));  
+	GUI.Label(new Rect((Screen.width - rectSize) / 2 + scoreboardWidth, (Screen.height - rectSize) / 2, rectSize, rectSize), romanize(team2Score));  
 	
 	// This runs on every frame while the game is running, so the game end is sent again each frame
 	// until the reload.

@@ -57,7 +57,7 @@ public class TopMenu : MonoBehaviour {
 
 		// Submenus return FORWARD (1), BACKWARD (-1) or STAY (0); anything else leaves the state
 		// unchanged.
-		int menu_return = 0;
+		int menu_return = STAY;
 		if (menu_state == START_SCREEN) {
 			StartScreen();
 		} else if (menu_state == INPUT) {
