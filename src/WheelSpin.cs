@@ -23,8 +23,4 @@ public class WheelSpin : MonoBehaviour
             animation.Play("Turn");
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }
